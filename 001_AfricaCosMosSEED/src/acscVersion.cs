@@ -1,0 +1,10 @@
+namespace Africa_CosMosSEED
+{
+    public class acscVersion
+    {
+        public string GetVersion()
+        {
+            return typeof(acscVersion).Assembly.GetName().Version.ToString();
+        }
+    }
+}
