@@ -1,4 +1,7 @@
 using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using Africa_CosMosSEED;
@@ -8,8 +11,45 @@ using Xunit;
 
 namespace Tests
 {
-    public class LauncherTests
+    public class LauncherTests : IDisposable
     {
+        readonly Process server;
+        readonly string folder = Application.StartupPath;
+
+        // The update server's stand-in: stubs/update served on a free port of 127.0.0.1.
+        public LauncherTests()
+        {
+            var probe = new TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string files = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/update"));
+            server = Process.Start(new ProcessStartInfo("python3", "-m http.server " + port + " --bind 127.0.0.1 --directory " + files) { UseShellExecute = false });
+            Pump(() => { try { new TcpClient("127.0.0.1", port).Close(); return true; } catch (SocketException) { return false; } }, 10);
+            Africa_CosMosSEED.Properties.Settings.Default["UpdateServer"] = "http://127.0.0.1:" + port;
+            acsfMain.piBitNum = 64;
+            Clean();
+        }
+
+        public void Dispose()
+        {
+            server.Kill();
+            Clean();
+        }
+
+        // The program's folder is the test host's: leave no downloads or records behind in it.
+        void Clean()
+        {
+            foreach (string file in Directory.GetFiles(folder, "CosMos*Bit_*.exe")) File.Delete(file);
+            File.Delete(Path.Combine(folder, "started.txt"));
+        }
+
+        string Started()
+        {
+            string log = Path.Combine(folder, "started.txt");
+            Pump(() => File.Exists(log), 10);
+            return File.Exists(log) ? File.ReadAllText(log).Trim() : "";
+        }
         // Windows Forms wants its windows on one STA thread, pumping messages.
         static void OnUi(Action action)
         {
@@ -54,6 +94,42 @@ namespace Tests
                 Assert.Equal("2초 후에 자동으로 시작됩니다.(^^*)", Find(form, "lblMsg").Text);
                 form.Close();
             });
+        }
+    
+        [Fact]
+        public void Countdown_ReplacesOldVersion_StartsNewestAndCloses()
+        {
+            File.WriteAllText(Path.Combine(folder, "CosMos64Bit_3.exe"), "old");
+
+            OnUi(() => typeof(acsfMain).Assembly.EntryPoint.Invoke(null, null));
+
+            Assert.False(File.Exists(Path.Combine(folder, "CosMos64Bit_3.exe")));
+            Assert.True(File.Exists(Path.Combine(folder, "CosMos64Bit_12.exe")));
+            Assert.Equal("CosMos64Bit_12.exe", Started());
+        }
+
+        [Fact]
+        public void ManualChoice_StopsCountdownAndRuns32Bit()
+        {
+            OnUi(() =>
+            {
+                var form = new acsfMain();
+                form.Show();
+                ((CheckBox)Find(form, "chkAuto")).Checked = false;
+                Pump(() => false, 1.5);
+                Assert.Equal("실행하기 버튼을 클릭해 주세요.", Find(form, "lblMsg").Text);
+                Assert.True(Find(form, "btn실행하기").Visible);
+
+                Assert.Equal("12", form.GetLastVersion());
+                ((RadioButton)Find(form, "rdoBit32")).Checked = true;
+                Assert.Equal("11", form.GetLastVersion());
+
+                ((Button)Find(form, "btn실행하기")).PerformClick();
+                Pump(() => form.IsDisposed, 20);
+                Assert.True(form.IsDisposed);
+            });
+            Assert.True(File.Exists(Path.Combine(folder, "CosMos32Bit_11.exe")));
+            Assert.Equal("CosMos32Bit_11.exe", Started());
         }
     }
 }

@@ -102,11 +102,11 @@ namespace Africa_CosMosSEED
 
             if (rdoBit64.Checked)
             {
-                weburl = "http://203.0.113.10:8005/xmlVersion.xml";
+                weburl = Properties.Settings.Default.UpdateServer + "/xmlVersion.xml";
             }
             else
             {
-                weburl = "http://203.0.113.10:8005/x86Version/xmlVersion.xml";
+                weburl = Properties.Settings.Default.UpdateServer + "/x86Version/xmlVersion.xml";
             }
 
             System.Xml.XmlReader reader = System.Xml.XmlReader.Create(weburl);
@@ -148,7 +148,7 @@ namespace Africa_CosMosSEED
                 {
                     for (int i = 0; i < versionNum; i++)
                     {
-                        string filename = folder + "\\\\" + "CosMos" + addBit + "Bit_" + i.ToString() + ".exe";
+                        string filename = System.IO.Path.Combine(folder, "CosMos" + addBit + "Bit_" + i.ToString() + ".exe");
 
                         if (System.IO.File.Exists(filename))
                         {
@@ -164,7 +164,7 @@ namespace Africa_CosMosSEED
                 }
                 
                 
-                string filename2 = folder + "\\\\" + "CosMos" + addBit + "Bit_" + lastversion + ".exe";
+                string filename2 = System.IO.Path.Combine(folder, "CosMos" + addBit + "Bit_" + lastversion + ".exe");
 
                 if (!System.IO.File.Exists(filename2))
                 {
@@ -176,12 +176,12 @@ namespace Africa_CosMosSEED
 
                     if (rdoBit64.Checked)
                     {
-                        fileurl = "http://203.0.113.10:8005/CosMosOne_SEED.exe";
+                        fileurl = Properties.Settings.Default.UpdateServer + "/CosMosOne_SEED.exe";
 
                     }
                     else
                     {
-                        fileurl = "http://203.0.113.10:8005/x86Version/CosMosOne_SEED.exe";
+                        fileurl = Properties.Settings.Default.UpdateServer + "/x86Version/CosMosOne_SEED.exe";
                     }
 
 
