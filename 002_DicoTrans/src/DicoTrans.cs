@@ -13,8 +13,10 @@ namespace DicoTrans
     {
         public int fi;
         public string fhtml;
+        public string[] fservers = new string[2] { "server1.translation.example", "server2.translation.example" };
+        public int fport = 8246;
         private string fkeyhash = "";
-        private Regex htmlEx = new Regex(@"(?<tag>(?:(?:<[^>]+>)[\s\r\n]*)+)(?<text>[^<>]+)", RegexOptions.Singleline);
+        private Regex htmlEx = new Regex(@"(?<tag>(?:(?:<[^>]+>)[\s\r\n]*)+)(?<text>[^<>]*)", RegexOptions.Singleline);
         private Regex attrEx = new Regex(@"(?<attr>alt|title)=(?:(?<quote>['\x22])(?<value>.*?)(?<!\\)\k<quote>|(?<unquotedvalue>[^ >]+))", RegexOptions.IgnoreCase);
         private Regex applyEx = new Regex(@"#\x24:(?<idx>\d+):\x24#");
         private Regex splitEx = new Regex(@"@\x24{2}@");
@@ -25,13 +27,13 @@ namespace DicoTrans
         }
         public string Trans(string transText, string transType)
         {
-            string[] servers = new string[2] { "server1.translation.example", "server2.translation.example" };
+            string[] servers = fservers;
 
             Random rand = new Random();
-            int server_rand = rand.Next(2);
+            int server_rand = rand.Next(servers.Length);
 
             IPHostEntry ipHostInfo = Dns.GetHostEntry(servers[server_rand]);
-            IPEndPoint remoteEP = new IPEndPoint(ipHostInfo.AddressList[0], 8246);
+            IPEndPoint remoteEP = new IPEndPoint(ipHostInfo.AddressList[0], fport);
 
             Socket wSocketClienttcp = new Socket(remoteEP.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
 
@@ -54,8 +56,7 @@ namespace DicoTrans
             // then the compressed byte count, e.g. "5120".
             byte[] headerBytes = Encoding.Convert(Encoding.Unicode, Encoding.UTF8,
                                 Encoding.Unicode.GetBytes(fkeyhash + "\r\n" + transType + "\r\n" + Convert.ToString(transTextBytes.Length) + "\r\n"));
-            // The trailer is CRLF encoded as UTF-16, four bytes rather than two.
-            byte[] footerBytes = Encoding.Unicode.GetBytes("\r\n");
+            byte[] footerBytes = Encoding.Convert(Encoding.Unicode, Encoding.UTF8, Encoding.Unicode.GetBytes("\r\n"));
             wSocketClienttcp.Send(headerBytes);
             wSocketClienttcp.Send(transTextBytes);
             wSocketClienttcp.Send(footerBytes);

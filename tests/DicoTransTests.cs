@@ -1,0 +1,57 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Xunit;
+
+namespace Tests
+{
+    public class DicoTransTests
+    {
+        // The translation server's stand-in, on a free port of 127.0.0.1 for the whole run.
+        static readonly int port = StartServer();
+
+        static int StartServer()
+        {
+            TcpListener listener = TransServer.Start(0);
+            new Thread(() => TransServer.Serve(listener)) { IsBackground = true }.Start();
+            return ((IPEndPoint)listener.LocalEndpoint).Port;
+        }
+
+        static DicoTrans.DicoTrans Client()
+        {
+            var trans = new DicoTrans.DicoTrans { fservers = new[] { "127.0.0.1" }, fport = port };
+            trans.setKey("test-key");
+            return trans;
+        }
+
+        [Fact]
+        public void Trans_TranslatesKnownWordsAndKeepsTheRest()
+        {
+            Assert.Equal("안녕하세요, 좋은 세계!", Client().Trans("Hello, good world!", "en2ko"));
+        }
+
+        [Fact]
+        public void TransArray_GivesOneResultPerText_KeepingTheSeparatorInsideAText()
+        {
+            Assert.Equal(new[] { "빨간 사과", "고양이 @$$@ 개", "책" },
+                Client().TransArray(new[] { "red apple", "cat @$$@ dog", "book" }, "en2ko"));
+        }
+
+        [Fact]
+        public void TransHTML_TranslatesTextAndAttributesKeepingTags()
+        {
+            Assert.Equal("<p title=\"안녕하세요 세계\">좋은 아침</p><img alt=사과 title=\"\"><span>빨간 책</span>",
+                Client().TransHTML("<p title=\"hello world\">good morning</p><img alt=apple title=\"\"><span>red book</span>", "en2ko"));
+        }
+
+        [Theory]
+        [InlineData("<div> <img title='cat'> </div>", "<div> <img title='고양이'> </div>")]
+        [InlineData("hello<b>world</b>", "안녕하세요<b>세계</b>")]
+        [InlineData("dog<img alt=\"cat\">", "개<img alt=\"고양이\">")]
+        [InlineData("<table class=\"red\"><tr><td style='color:red'>apple</td></tr></table>", "<table class=\"red\"><tr><td style='color:red'>사과</td></tr></table>")]
+        public void TransHTML_Rules(string html, string expected)
+        {
+            Assert.Equal(expected, Client().TransHTML(html, "en2ko"));
+        }
+    }
+}
