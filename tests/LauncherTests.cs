@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
@@ -19,9 +20,9 @@ namespace Tests
         // The update server's stand-in: stubs/update served on a free port of 127.0.0.1.
         public LauncherTests()
         {
-            var probe = new TcpListener(System.Net.IPAddress.Loopback, 0);
+            var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
-            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             string files = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/update"));
             server = Process.Start(new ProcessStartInfo("python3", "-m http.server " + port + " --bind 127.0.0.1 --directory " + files) { UseShellExecute = false });
@@ -47,9 +48,10 @@ namespace Tests
         string Started()
         {
             string log = Path.Combine(folder, "started.txt");
-            Pump(() => File.Exists(log), 10);
+            Pump(() => File.Exists(log) && File.ReadAllText(log).EndsWith(Environment.NewLine), 10);
             return File.Exists(log) ? File.ReadAllText(log).Trim() : "";
         }
+
         // Windows Forms wants its windows on one STA thread, pumping messages.
         static void OnUi(Action action)
         {
@@ -95,7 +97,7 @@ namespace Tests
                 form.Close();
             });
         }
-    
+
         [Fact]
         public void Countdown_ReplacesOldVersion_StartsNewestAndCloses()
         {
