@@ -6,8 +6,6 @@ python3 -m http.server 8005 --bind 127.0.0.1 --directory stubs/update &
 server=$!
 trap 'kill $server' EXIT
 sleep 1
-if [ -n "$DISPLAY" ]; then
-    mono 001_AfricaCosMosSEED/src/bin/Debug/net48/Africa_CosMosSEED.exe
-else
-    xvfb-run -a mono 001_AfricaCosMosSEED/src/bin/Debug/net48/Africa_CosMosSEED.exe
-fi
+display=""
+[ -n "$DISPLAY" ] || display="xvfb-run -a"
+$display mono 001_AfricaCosMosSEED/src/bin/Debug/net48/Africa_CosMosSEED.exe
