@@ -1,6 +1,12 @@
+using System;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
+using ICSharpCode.SharpZipLib.BZip2;
 using Xunit;
 
 namespace Tests
@@ -17,6 +23,22 @@ namespace Tests
             return ((IPEndPoint)listener.LocalEndpoint).Port;
         }
 
+        // A server on a free port of 127.0.0.1 that sends reply to the one client it accepts, then
+        // closes its sending side.
+        static Task<Socket> Listen(byte[] reply, out int listenPort)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            listenPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+            return Task.Run(() =>
+            {
+                Socket server = listener.AcceptSocket();
+                server.Send(reply);
+                server.Shutdown(SocketShutdown.Send);
+                return server;
+            });
+        }
+
         static DicoTrans.DicoTrans Client()
         {
             var trans = new DicoTrans.DicoTrans { fservers = new[] { "127.0.0.1" }, fport = port };
@@ -28,6 +50,30 @@ namespace Tests
         public void Trans_TranslatesKnownWordsAndKeepsTheRest()
         {
             Assert.Equal("안녕하세요, 좋은 세계!", Client().Trans("Hello, good world!", "en2ko"));
+        }
+
+        [Fact]
+        public void Trans_ClosesItsConnectionBeforeItReturns()
+        {
+            var compressed = new MemoryStream();
+            using (var bzip = new BZip2OutputStream(compressed)) bzip.WriteByte((byte)'x');
+            byte[] reply = Encoding.ASCII.GetBytes(compressed.ToArray().Length + "\r\n").Concat(compressed.ToArray()).ToArray();
+            var trans = Client();
+            Task<Socket> accept = Listen(reply, out trans.fport);
+            Assert.Equal("x", trans.Trans("hello", "en2ko"));
+            // Past the request, the server's end reads as ended only once the client has closed.
+            Socket server = accept.Result;
+            server.Receive(new byte[server.Available]);
+            Assert.True(server.Poll(0, SelectMode.SelectRead) && server.Available == 0);
+        }
+
+        [Fact]
+        public void Trans_FailsWhenTheServerClosesBeforeTheLengthLine()
+        {
+            var trans = Client();
+            Listen(new byte[0], out trans.fport);
+            Task<string> call = Task.Run(() => trans.Trans("hello", "en2ko"));
+            Assert.Throws<AggregateException>(() => call.Wait(5000));
         }
 
         [Fact]

@@ -109,15 +109,16 @@ namespace Africa_CosMosSEED
                 weburl = Properties.Settings.Default.UpdateServer + "/x86Version/xmlVersion.xml";
             }
 
-            System.Xml.XmlReader reader = System.Xml.XmlReader.Create(weburl);
-            
-            while(reader.Read())
+            using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(weburl))
             {
-                if(reader.IsStartElement() && reader.Name == "Version")
+                while(reader.Read())
                 {
-                    reader.Read();
-                    rtn = reader.ReadString().Trim();
-                    
+                    if(reader.IsStartElement() && reader.Name == "Version")
+                    {
+                        reader.Read();
+                        rtn = reader.ReadString().Trim();
+                        
+                    }
                 }
             }
 
@@ -185,9 +186,10 @@ namespace Africa_CosMosSEED
                     }
 
 
-                    WebClient wc = new WebClient();
-                    wc.DownloadFile(fileurl, filename2);
-                    wc.Dispose();
+                    using (WebClient wc = new WebClient())
+                    {
+                        wc.DownloadFile(fileurl, filename2);
+                    }
                 }
 
 

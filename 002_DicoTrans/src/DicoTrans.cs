@@ -35,74 +35,79 @@ namespace DicoTrans
             IPHostEntry ipHostInfo = Dns.GetHostEntry(servers[server_rand]);
             IPEndPoint remoteEP = new IPEndPoint(ipHostInfo.AddressList[0], fport);
 
-            Socket wSocketClienttcp = new Socket(remoteEP.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
-
-            wSocketClienttcp.Connect(remoteEP);
-            if (!wSocketClienttcp.Connected)
+            using (Socket wSocketClienttcp = new Socket(remoteEP.AddressFamily, SocketType.Stream, ProtocolType.Tcp))
             {
-                throw new Exception("connect failed");
-            }
-
-            // Turns the UTF-16 string into UTF-8 bytes, which are then bzip2-compressed at block
-            // size 9 before sending.
-            byte[] transTextUTF8Bytes = Encoding.Convert(Encoding.Unicode, Encoding.UTF8, Encoding.Unicode.GetBytes(transText));
-            MemoryStream memOut = new MemoryStream();
-            BZip2OutputStream compOut = new BZip2OutputStream(memOut, 9);
-            compOut.Write(transTextUTF8Bytes, 0, transTextUTF8Bytes.Length);
-            compOut.Close();
-            byte[] transTextBytes = memOut.ToArray();
-
-            // Header is three CRLF-terminated lines in UTF-8: key hash, translation direction,
-            // then the compressed byte count, e.g. "5120".
-            byte[] headerBytes = Encoding.Convert(Encoding.Unicode, Encoding.UTF8,
-                                Encoding.Unicode.GetBytes(fkeyhash + "\r\n" + transType + "\r\n" + Convert.ToString(transTextBytes.Length) + "\r\n"));
-            byte[] footerBytes = Encoding.Convert(Encoding.Unicode, Encoding.UTF8, Encoding.Unicode.GetBytes("\r\n"));
-            wSocketClienttcp.Send(headerBytes);
-            wSocketClienttcp.Send(transTextBytes);
-            wSocketClienttcp.Send(footerBytes);
-
-            byte[] recvBytes = new byte[1];
-            string lenStr = "";
-            // Reads the reply length one byte at a time up to the first CR or LF. One more byte is
-            // then consumed, which assumes the line ends in a two-byte CRLF.
-            while (true)
-            {
-                wSocketClienttcp.Receive(recvBytes);
-                if (recvBytes[0] == 13 || recvBytes[0] == 10)
+                wSocketClienttcp.Connect(remoteEP);
+                if (!wSocketClienttcp.Connected)
                 {
-                    wSocketClienttcp.Receive(recvBytes);
-                    break;
+                    throw new Exception("connect failed");
                 }
-                lenStr += Convert.ToChar(recvBytes[0]);
-            }
 
-            // The length is the number of compressed bytes that follow. Reading stops once that
-            // many have arrived or Receive returns 0.
-            int resultLenght = Convert.ToInt32(lenStr);
-            byte[] buffer = new byte[4096];
-            int readLen = wSocketClienttcp.Receive(buffer);
-            resultLenght -= readLen;
-            MemoryStream memIn = new MemoryStream();
-            memIn.Write(buffer, 0, readLen);
-            while (resultLenght > 0 && readLen > 0)
-            {
-                readLen = wSocketClienttcp.Receive(buffer);
+                // Turns the UTF-16 string into UTF-8 bytes, which are then bzip2-compressed at block
+                // size 9 before sending.
+                byte[] transTextUTF8Bytes = Encoding.Convert(Encoding.Unicode, Encoding.UTF8, Encoding.Unicode.GetBytes(transText));
+                MemoryStream memOut = new MemoryStream();
+                BZip2OutputStream compOut = new BZip2OutputStream(memOut, 9);
+                compOut.Write(transTextUTF8Bytes, 0, transTextUTF8Bytes.Length);
+                compOut.Close();
+                byte[] transTextBytes = memOut.ToArray();
+
+                // Header is three CRLF-terminated lines in UTF-8: key hash, translation direction,
+                // then the compressed byte count, e.g. "5120".
+                byte[] headerBytes = Encoding.Convert(Encoding.Unicode, Encoding.UTF8,
+                                    Encoding.Unicode.GetBytes(fkeyhash + "\r\n" + transType + "\r\n" + Convert.ToString(transTextBytes.Length) + "\r\n"));
+                byte[] footerBytes = Encoding.Convert(Encoding.Unicode, Encoding.UTF8, Encoding.Unicode.GetBytes("\r\n"));
+                wSocketClienttcp.Send(headerBytes);
+                wSocketClienttcp.Send(transTextBytes);
+                wSocketClienttcp.Send(footerBytes);
+
+                byte[] recvBytes = new byte[1];
+                string lenStr = "";
+                // Reads the reply length one byte at a time up to the first CR or LF. One more byte is
+                // then consumed, which assumes the line ends in a two-byte CRLF. A server that closes
+                // the connection before that fails the call.
+                while (true)
+                {
+                    if (wSocketClienttcp.Receive(recvBytes) == 0)
+                    {
+                        throw new Exception("connection closed");
+                    }
+                    if (recvBytes[0] == 13 || recvBytes[0] == 10)
+                    {
+                        wSocketClienttcp.Receive(recvBytes);
+                        break;
+                    }
+                    lenStr += Convert.ToChar(recvBytes[0]);
+                }
+
+                // The length is the number of compressed bytes that follow. Reading stops once that
+                // many have arrived or Receive returns 0.
+                int resultLenght = Convert.ToInt32(lenStr);
+                byte[] buffer = new byte[4096];
+                int readLen = wSocketClienttcp.Receive(buffer);
                 resultLenght -= readLen;
+                MemoryStream memIn = new MemoryStream();
                 memIn.Write(buffer, 0, readLen);
-            }
-            memIn.Position = 0; // reset
-            BZip2InputStream compIn = new BZip2InputStream(memIn);
-            MemoryStream memResult = new MemoryStream();
-            readLen = compIn.Read(buffer, 0, 4096);
-            memResult.Write(buffer, 0, readLen);
-            while ((readLen = compIn.Read(buffer, 0, 4096)) != 0)
-            {
+                while (resultLenght > 0 && readLen > 0)
+                {
+                    readLen = wSocketClienttcp.Receive(buffer);
+                    resultLenght -= readLen;
+                    memIn.Write(buffer, 0, readLen);
+                }
+                memIn.Position = 0; // reset
+                BZip2InputStream compIn = new BZip2InputStream(memIn);
+                MemoryStream memResult = new MemoryStream();
+                readLen = compIn.Read(buffer, 0, 4096);
                 memResult.Write(buffer, 0, readLen);
+                while ((readLen = compIn.Read(buffer, 0, 4096)) != 0)
+                {
+                    memResult.Write(buffer, 0, readLen);
+                }
+                compIn.Close();
+                memIn.Close();
+                string resultText2Bytes = Encoding.UTF8.GetString(memResult.ToArray());
+                return resultText2Bytes;
             }
-            compIn.Close();
-            memIn.Close();
-            string resultText2Bytes = Encoding.UTF8.GetString(memResult.ToArray());
-            return resultText2Bytes;
         }
         public string[] TransArray(string[] transTexts, string transType)
         {
