@@ -1,12 +1,8 @@
 using System;
-using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using ICSharpCode.SharpZipLib.BZip2;
 using Xunit;
 
 namespace Tests
@@ -23,17 +19,16 @@ namespace Tests
             return ((IPEndPoint)listener.LocalEndpoint).Port;
         }
 
-        // A server on a free port of 127.0.0.1 that sends reply to the one client it accepts, then
-        // closes its sending side.
-        static Task<Socket> Listen(byte[] reply, out int listenPort)
+        // A server on a free port of 127.0.0.1 that takes one client, answers it as the stand-in does
+        // or not at all, then closes its sending side.
+        static Task<Socket> Listen(bool answer, out int listenPort)
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
+            TcpListener listener = TransServer.Start(0);
             listenPort = ((IPEndPoint)listener.LocalEndpoint).Port;
             return Task.Run(() =>
             {
                 Socket server = listener.AcceptSocket();
-                server.Send(reply);
+                if (answer) TransServer.Answer(new NetworkStream(server));
                 server.Shutdown(SocketShutdown.Send);
                 return server;
             });
@@ -55,15 +50,11 @@ namespace Tests
         [Fact]
         public void Trans_ClosesItsConnectionBeforeItReturns()
         {
-            var compressed = new MemoryStream();
-            using (var bzip = new BZip2OutputStream(compressed)) bzip.WriteByte((byte)'x');
-            byte[] reply = Encoding.ASCII.GetBytes(compressed.ToArray().Length + "\r\n").Concat(compressed.ToArray()).ToArray();
             var trans = Client();
-            Task<Socket> accept = Listen(reply, out trans.fport);
-            Assert.Equal("x", trans.Trans("hello", "en2ko"));
-            // Past the request, the server's end reads as ended only once the client has closed.
+            Task<Socket> accept = Listen(true, out trans.fport);
+            Assert.Equal("안녕하세요", trans.Trans("hello", "en2ko"));
+            // The request is read, so the server's end reads as ended only once the client has closed.
             Socket server = accept.Result;
-            server.Receive(new byte[server.Available]);
             Assert.True(server.Poll(0, SelectMode.SelectRead) && server.Available == 0);
         }
 
@@ -71,7 +62,7 @@ namespace Tests
         public void Trans_FailsWhenTheServerClosesBeforeTheLengthLine()
         {
             var trans = Client();
-            Listen(new byte[0], out trans.fport);
+            Listen(false, out trans.fport);
             Task<string> call = Task.Run(() => trans.Trans("hello", "en2ko"));
             Assert.Throws<AggregateException>(() => call.Wait(5000));
         }

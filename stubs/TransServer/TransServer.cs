@@ -48,7 +48,7 @@ public static class TransServer
     // Request: key hash, direction and compressed length on CRLF lines, the bzip2-compressed UTF-8
     // text, then CRLF. Answer: the compressed length on a CRLF line, then the compressed result.
     // A request that can't be read still gets an answer, an empty text, since the client waits.
-    static void Answer(NetworkStream stream)
+    public static void Answer(NetworkStream stream)
     {
         string result = "";
         try
