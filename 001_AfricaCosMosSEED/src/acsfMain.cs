@@ -165,9 +165,9 @@ namespace Africa_CosMosSEED
                 }
                 
                 
-                string filename2 = System.IO.Path.Combine(folder, "CosMos" + addBit + "Bit_" + lastversion + ".exe");
+                string lastFilename = System.IO.Path.Combine(folder, "CosMos" + addBit + "Bit_" + lastversion + ".exe");
 
-                if (!System.IO.File.Exists(filename2))
+                if (!System.IO.File.Exists(lastFilename))
                 {
 
                     lblMsg.Text = "최신 CosMos " + lastversion + "(" + addBit + "비트) 버전을 다운로드 중입니다.(^^*)";
@@ -188,7 +188,7 @@ namespace Africa_CosMosSEED
 
                     using (WebClient wc = new WebClient())
                     {
-                        wc.DownloadFile(fileurl, filename2);
+                        wc.DownloadFile(fileurl, lastFilename);
                     }
                 }
 
@@ -197,7 +197,7 @@ namespace Africa_CosMosSEED
                 lblMsg.ForeColor = System.Drawing.Color.Black;
 
                 System.Diagnostics.Process p = new System.Diagnostics.Process();
-                System.Diagnostics.ProcessStartInfo Info = new System.Diagnostics.ProcessStartInfo(filename2);
+                System.Diagnostics.ProcessStartInfo Info = new System.Diagnostics.ProcessStartInfo(lastFilename);
                 Info.UseShellExecute = true;
                 Info.Verb = "open";
 

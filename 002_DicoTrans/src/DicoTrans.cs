@@ -27,12 +27,10 @@ namespace DicoTrans
         }
         public string Trans(string transText, string transType)
         {
-            string[] servers = fservers;
-
             Random rand = new Random();
-            int server_rand = rand.Next(servers.Length);
+            int server_rand = rand.Next(fservers.Length);
 
-            IPHostEntry ipHostInfo = Dns.GetHostEntry(servers[server_rand]);
+            IPHostEntry ipHostInfo = Dns.GetHostEntry(fservers[server_rand]);
             IPEndPoint remoteEP = new IPEndPoint(ipHostInfo.AddressList[0], fport);
 
             using (Socket wSocketClienttcp = new Socket(remoteEP.AddressFamily, SocketType.Stream, ProtocolType.Tcp))
@@ -82,31 +80,30 @@ namespace DicoTrans
 
                 // The length is the number of compressed bytes that follow. Reading stops once that
                 // many have arrived or Receive returns 0.
-                int resultLenght = Convert.ToInt32(lenStr);
+                int resultLength = Convert.ToInt32(lenStr);
                 byte[] buffer = new byte[4096];
                 int readLen = wSocketClienttcp.Receive(buffer);
-                resultLenght -= readLen;
+                resultLength -= readLen;
                 MemoryStream memIn = new MemoryStream();
                 memIn.Write(buffer, 0, readLen);
-                while (resultLenght > 0 && readLen > 0)
+                while (resultLength > 0 && readLen > 0)
                 {
                     readLen = wSocketClienttcp.Receive(buffer);
-                    resultLenght -= readLen;
+                    resultLength -= readLen;
                     memIn.Write(buffer, 0, readLen);
                 }
                 memIn.Position = 0; // reset
                 BZip2InputStream compIn = new BZip2InputStream(memIn);
                 MemoryStream memResult = new MemoryStream();
-                readLen = compIn.Read(buffer, 0, 4096);
+                readLen = compIn.Read(buffer, 0, buffer.Length);
                 memResult.Write(buffer, 0, readLen);
-                while ((readLen = compIn.Read(buffer, 0, 4096)) != 0)
+                while ((readLen = compIn.Read(buffer, 0, buffer.Length)) != 0)
                 {
                     memResult.Write(buffer, 0, readLen);
                 }
                 compIn.Close();
                 memIn.Close();
-                string resultText2Bytes = Encoding.UTF8.GetString(memResult.ToArray());
-                return resultText2Bytes;
+                return Encoding.UTF8.GetString(memResult.ToArray());
             }
         }
         public string[] TransArray(string[] transTexts, string transType)
