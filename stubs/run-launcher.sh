@@ -8,4 +8,4 @@ trap 'kill $server' EXIT
 sleep 1
 display=""
 [ -n "$DISPLAY" ] || display="xvfb-run -a"
-$display mono 001_AfricaCosMosSEED/src/bin/Debug/net48/Africa_CosMosSEED.exe
+$display mono Africa_CosMosSEED/bin/Debug/net48/Africa_CosMosSEED.exe
